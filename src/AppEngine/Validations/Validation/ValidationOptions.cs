@@ -11,5 +11,5 @@ public class ValidationOptions
     /// <summary>
     /// If this is null or returns null, the fixed default title is used.
     /// </summary>
-    public Func<EndpointFilterInvocationContext, IDictionary<string, string[]>, string>? ValidationErrorTitleMessageFactory { get; set; }
+    public Func<EndpointFilterInvocationContext, IDictionary<string, string[]>, string?>? ValidationErrorTitleMessageFactory { get; set; }
 }
