@@ -7,7 +7,10 @@ using FluentValidation;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Http.Metadata;
+using Microsoft.AspNetCore.Routing;
 using Microsoft.AspNetCore.TestHost;
+using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
 namespace AppEngine.Validations.Tests;
@@ -26,6 +29,7 @@ public class BookingValidator : AbstractValidator<Booking>
 public class ValidatorFilterTests
 {
     private bool _handled;
+    private WebApplication? _app;
 
     private async Task<HttpResponseMessage> PostAsync(string path, object? body, Action<ValidationOptions>? configure = null)
     {
@@ -33,7 +37,7 @@ public class ValidatorFilterTests
         builder.WebHost.UseTestServer();
         builder.Services.AddValidatorsFromAssembly<BookingValidator>();
         builder.Services.ConfigureValidation(configure ?? (_ => { }));
-        var app = builder.Build();
+        var app = _app = builder.Build();
         app.MapPost("/bookings", (Booking booking) => { _handled = true; return TypedResults.Ok(booking); })
             .WithValidation<Booking>();
         app.MapPost("/optional", (Booking? booking) => { _handled = true; return TypedResults.Ok(); })
@@ -72,6 +76,9 @@ public class ValidatorFilterTests
         var errors = problem.GetProperty("errors");
         Assert.Equal(2, errors.GetProperty("Name").GetArrayLength());
         Assert.Equal(1, errors.GetProperty("Seats").GetArrayLength());
+        var endpoint = _app!.Services.GetRequiredService<EndpointDataSource>().Endpoints.OfType<RouteEndpoint>()
+            .Single(e => e.RoutePattern.RawText == "/bookings");
+        Assert.Contains(endpoint.Metadata.OfType<IProducesResponseTypeMetadata>(), m => m.StatusCode == 422);
     }
 
     [Fact]

@@ -18,7 +18,7 @@ public static class ServiceCollectionExtensions
         // The filter gets IValidator<TModel> through its constructor, so a validator for TModel
         // must be registered.
         return builder.AddEndpointFilter<ValidatorFilter<TModel>>()
-            .ProducesValidationProblem();
+            .ProducesValidationProblem(StatusCodes.Status422UnprocessableEntity);
     }
 
     /// <summary>
