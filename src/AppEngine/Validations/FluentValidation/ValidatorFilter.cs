@@ -22,26 +22,26 @@ internal sealed class ValidatorFilter<TModel>(IValidator<TModel> validator,
     {
         // Only an argument of exactly TModel matches, so derived types are not picked up; with no
         // match the filter returns 400 without validating.
-        var bookingRequest = context.Arguments.FirstOrDefault(a => a?.GetType() == typeof(TModel)) as TModel;
+        var model = context.Arguments.FirstOrDefault(a => a?.GetType() == typeof(TModel)) as TModel;
 
-        if (bookingRequest is null)
+        if (model is null)
         {
             return TypedResults.BadRequest();
         }
 
         // Validation is cancelled if the client aborts the request.
-        var validationResult = await _validator.ValidateAsync(bookingRequest, context.HttpContext.RequestAborted);
+        var validationResult = await _validator.ValidateAsync(model, context.HttpContext.RequestAborted);
 
         if (validationResult.IsValid)
         {
             return await next(context);
         }
 
-        var dictionary = validationResult.ToDictionary();
+        var errors = validationResult.ToDictionary();
         const int statusCode = StatusCodes.Status422UnprocessableEntity;
         var endpoint = (string)context.HttpContext.Request.Path;
         var title = _validationOptions.ValidationErrorTitleMessageFactory?
-                        .Invoke(context, dictionary)
+                        .Invoke(context, errors)
                     ?? "One or more validation errors occurred";
         var extensions = new Dictionary<string, object?>(StringComparer.Ordinal)
         {
@@ -51,8 +51,8 @@ internal sealed class ValidatorFilter<TModel>(IValidator<TModel> validator,
         // Any value other than Default flattens the errors; a field Name with two messages gives
         // two entries, both with code Name.
         extensions["errors"] = _validationOptions.ErrorResponseFormat != ErrorResponseFormat.Default
-            ? dictionary.SelectMany(e => e.Value.Select(m => new { code = e.Key, reason = m })).ToArray()
-            : dictionary;
+            ? errors.SelectMany(e => e.Value.Select(m => new { code = e.Key, reason = m })).ToArray()
+            : errors;
 
         return TypedResults.Problem(null, endpoint, statusCode, title, null, extensions);
     }
