@@ -38,8 +38,6 @@ internal sealed class ValidatorFilter<TModel>(IValidator<TModel> validator,
         }
 
         var errors = validationResult.ToDictionary();
-        const int statusCode = StatusCodes.Status422UnprocessableEntity;
-        var endpoint = (string)context.HttpContext.Request.Path;
         var title = _validationOptions.ValidationErrorTitleMessageFactory?
                         .Invoke(context, errors)
                     ?? "One or more validation errors occurred";
@@ -54,6 +52,6 @@ internal sealed class ValidatorFilter<TModel>(IValidator<TModel> validator,
             ? errors.SelectMany(e => e.Value.Select(m => new { code = e.Key, reason = m })).ToArray()
             : errors;
 
-        return TypedResults.Problem(null, endpoint, statusCode, title, null, extensions);
+        return TypedResults.Problem(null, context.HttpContext.Request.Path, StatusCodes.Status422UnprocessableEntity, title, null, extensions);
     }
 }
